@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -118,7 +119,7 @@ namespace MHFNCV
         {
             string value = ReadValue(key);
             double result;
-            if (!double.TryParse(value, out result))
+            if (!double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 throw InvalidValue(key, value);
             }

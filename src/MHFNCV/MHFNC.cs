@@ -62,12 +62,13 @@ namespace MHFNCV
         public static T GetAppConfig<T>(string _path)
         {
             var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
-            var reader = new System.Xml.XmlTextReader(_path);
-            reader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
-            reader.XmlResolver = null;
-            T config = (T)serializer.Deserialize(reader);
-            reader.Close();
-            return config;
+            using (var reader = new System.Xml.XmlTextReader(_path))
+            {
+                reader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
+                reader.XmlResolver = null;
+                T config = (T)serializer.Deserialize(reader);
+                return config;
+            }
         }
 
         public static void SetAppConfig<T>(string _path, T sorce)
@@ -149,7 +150,7 @@ namespace MHFNCV
 
             try
             {
-                var lineList = File.ReadAllLines(_filepath);
+                var lineList = File.ReadAllLines(_filepath, Encoding.GetEncoding("shift-jis"));
 
 
                 if (lineList.Length > _startCount)

@@ -306,9 +306,9 @@ namespace MHFNCV
                                             (String.Compare("】", sline.Substring(sline.Length - 1, 1)) != 0))
                                         {
                                             int lensj = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(sline);
-                                            if (lensj >= 16)
+                                            int delimiterIndex = sline.IndexOf(" > ", StringComparison.Ordinal);
+                                            if (lensj >= 16 && delimiterIndex >= 0)
                                             {
-                                                int delimiterIndex = sline.IndexOf(" > ", StringComparison.Ordinal);
                                                 name = sline.Substring(0, delimiterIndex).TrimEnd(' ');
                                                 message = sline.Substring(delimiterIndex + 3).Trim(' ');
 

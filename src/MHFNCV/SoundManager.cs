@@ -45,6 +45,7 @@ namespace MHFNCV
             if (alarmFlag)
             {
                 playSound(_waveFile);                
+                alarmFlag = false;
             }
             return;
         }

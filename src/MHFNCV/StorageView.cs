@@ -39,7 +39,7 @@ namespace MHFNCV
         protected override void OnRender(DrawingContext drawingContext)
         {
             var formattedText = new FormattedText(
-                Content,
+                Content ?? "",
                 System.Globalization.CultureInfo.CurrentCulture,
                 FlowDirection,
                 new Typeface(
