@@ -42,7 +42,7 @@ namespace MHFNCV
         {
             // The three fields are joined with no separator. The index ranges below count
             // positions in this joined string, so they do not follow the field boundaries.
-            // Spaces pad it to 56 characters, so that every range lies inside a shorter line.
+            // Spaces pad a shorter line to 56 characters, so that every range below lies inside it.
             string testStr = (date + name + message).PadRight(56);
 
             FormattedText textFromStr = 
