@@ -257,39 +257,39 @@ namespace MHFNCV
                                     int t = sline.IndexOf(ChatType.TYPE_A, StringComparison.Ordinal);
                                     if (t >= 0)
                                     {
-                                        type = 0;
+                                        type = LogInfo.TYPE_A;
                                     }
                                     else
                                     {
                                         t = sline.IndexOf(ChatType.TYPE_F, StringComparison.Ordinal);
                                         if (t >= 0)
                                         {
-                                            type = 1;
+                                            type = LogInfo.TYPE_F;
                                         }
                                         else
                                         {
                                             t = sline.IndexOf(ChatType.TYPE_G, StringComparison.Ordinal);
                                             if (t >= 0)
                                             {
-                                                type = 2;
+                                                type = LogInfo.TYPE_G;
                                             }
                                             else
                                             {
                                                 t = sline.IndexOf(ChatType.TYPE_Q, StringComparison.Ordinal);
                                                 if (t >= 0)
                                                 {
-                                                    type = 3;
+                                                    type = LogInfo.TYPE_Q;
                                                 }
                                                 else
                                                 {
                                                     t = sline.IndexOf(ChatType.TYPE_P, StringComparison.Ordinal);
                                                     if (t >= 0)
                                                     {
-                                                        type = 4;
+                                                        type = LogInfo.TYPE_P;
                                                     }
                                                     else
                                                     {
-                                                        type = 5;
+                                                        type = LogInfo.TYPE_W;
                                                     }
                                                 }
                                             }
@@ -323,12 +323,12 @@ namespace MHFNCV
                                                 bool allow = false;
                                                 switch (type)
                                                 {
-                                                    case 0: allow = this.flowChatState.typeA; break;
-                                                    case 1: allow = this.flowChatState.typeF; break;
-                                                    case 2: allow = this.flowChatState.typeG; break;
-                                                    case 3: allow = this.flowChatState.typeQ; break;
-                                                    case 4: allow = this.flowChatState.typeP; break;
-                                                    case 5: allow = this.flowChatState.typeW; break;
+                                                    case LogInfo.TYPE_A: allow = this.flowChatState.typeA; break;
+                                                    case LogInfo.TYPE_F: allow = this.flowChatState.typeF; break;
+                                                    case LogInfo.TYPE_G: allow = this.flowChatState.typeG; break;
+                                                    case LogInfo.TYPE_Q: allow = this.flowChatState.typeQ; break;
+                                                    case LogInfo.TYPE_P: allow = this.flowChatState.typeP; break;
+                                                    case LogInfo.TYPE_W: allow = this.flowChatState.typeW; break;
                                                     default: allow = this.flowChatState.typeA; break;
                                                 }
                                                 if (allow)
@@ -342,12 +342,12 @@ namespace MHFNCV
                                                 bool allowList = false;
                                                 switch (type)
                                                 {
-                                                    case 0: allowList = this.listChatState.typeA; break;
-                                                    case 1: allowList = this.listChatState.typeF; break;
-                                                    case 2: allowList = this.listChatState.typeG; break;
-                                                    case 3: allowList = this.listChatState.typeQ; break;
-                                                    case 4: allowList = this.listChatState.typeP; break;
-                                                    case 5: allowList = this.listChatState.typeW; break;
+                                                    case LogInfo.TYPE_A: allowList = this.listChatState.typeA; break;
+                                                    case LogInfo.TYPE_F: allowList = this.listChatState.typeF; break;
+                                                    case LogInfo.TYPE_G: allowList = this.listChatState.typeG; break;
+                                                    case LogInfo.TYPE_Q: allowList = this.listChatState.typeQ; break;
+                                                    case LogInfo.TYPE_P: allowList = this.listChatState.typeP; break;
+                                                    case LogInfo.TYPE_W: allowList = this.listChatState.typeW; break;
                                                     default: allowList = this.listChatState.typeA; break;
                                                 }
 
@@ -368,7 +368,7 @@ namespace MHFNCV
                                                     {
                                                         allowKye = false;
 
-                                                        if (keyInfo.lockType == 1)
+                                                        if (keyInfo.lockType == KeyInfo.LOCKTYPE_ON)
                                                         {
                                                             allowlockKye = true;
                                                         }
@@ -386,7 +386,7 @@ namespace MHFNCV
                                                                 // plusString 有
                                                                 allowKye = true;
 
-                                                                if (keyInfo.keyType == 0)
+                                                                if (keyInfo.keyType == KeyInfo.KEYTYPE_OR)
                                                                 {
                                                                     // keyType or
 
@@ -398,7 +398,7 @@ namespace MHFNCV
                                                                 // plusString 無
                                                                 allowKye = false;
 
-                                                                if (keyInfo.keyType == 1)
+                                                                if (keyInfo.keyType == KeyInfo.KEYTYPE_AND)
                                                                 {
                                                                     // keyType and
 
@@ -412,7 +412,7 @@ namespace MHFNCV
                                                             // plusString[] 全行あり
 
                                                             
-                                                            if (keyInfo.keyType==0)
+                                                            if (keyInfo.keyType==KeyInfo.KEYTYPE_OR)
                                                             {
                                                                 // 抽出 or
                                                                 break;
@@ -674,22 +674,22 @@ namespace MHFNCV
 
             switch (_listInfo.type)
             {
-                case 0:
+                case ListInfo.TYPE_A:
                     label.Foreground = appConfig.flowingFontColorBrushA;
                     break;
-                case 1:
+                case ListInfo.TYPE_F:
                     label.Foreground = appConfig.flowingFontColorBrushF;
                     break;
-                case 2:
+                case ListInfo.TYPE_G:
                     label.Foreground = appConfig.flowingFontColorBrushG;
                     break;
-                case 3:
+                case ListInfo.TYPE_Q:
                     label.Foreground = appConfig.flowingFontColorBrushQ;
                     break;
-                case 4:
+                case ListInfo.TYPE_P:
                     label.Foreground = appConfig.flowingFontColorBrushP;
                     break;
-                case 5:
+                case ListInfo.TYPE_W:
                     label.Foreground = appConfig.flowingFontColorBrushW;
                     break;
                 default:
@@ -773,22 +773,22 @@ namespace MHFNCV
 
             switch (_listInfo.type)
             {
-                case 0:
+                case ListInfo.TYPE_A:
                     label.Foreground = appConfig.flowingFontColorBrushA;
                     break;
-                case 1:
+                case ListInfo.TYPE_F:
                     label.Foreground = appConfig.flowingFontColorBrushF;
                     break;
-                case 2:
+                case ListInfo.TYPE_G:
                     label.Foreground = appConfig.flowingFontColorBrushG;
                     break;
-                case 3:
+                case ListInfo.TYPE_Q:
                     label.Foreground = appConfig.flowingFontColorBrushQ;
                     break;
-                case 4:
+                case ListInfo.TYPE_P:
                     label.Foreground = appConfig.flowingFontColorBrushP;
                     break;
-                case 5:
+                case ListInfo.TYPE_W:
                     label.Foreground = appConfig.flowingFontColorBrushW;
                     break;
                 default:
@@ -943,25 +943,25 @@ namespace MHFNCV
 
             switch (_flowingInfo.type)
             {
-                case 0:
+                case FlowingInfo.TYPE_A:
                     label.Foreground = appConfig.flowingFontColorBrushA;
                     break;
-                case 1:
+                case FlowingInfo.TYPE_F:
                     label.Foreground = appConfig.flowingFontColorBrushF;
                     break;
-                case 2:
+                case FlowingInfo.TYPE_G:
                     label.Foreground = appConfig.flowingFontColorBrushG;
                     break;
-                case 3:
+                case FlowingInfo.TYPE_Q:
                     label.Foreground = appConfig.flowingFontColorBrushQ;
                     break;
-                case 4:
+                case FlowingInfo.TYPE_P:
                     label.Foreground = appConfig.flowingFontColorBrushP;
                     break;
-                case 5:
+                case FlowingInfo.TYPE_W:
                     label.Foreground = appConfig.flowingFontColorBrushW;
                     break;
-                case 6:
+                case FlowingInfo.TYPE_K:
                     label.Foreground = appConfig.flowingFontColorBrushK;
                     break;
                 default:
@@ -1375,22 +1375,22 @@ namespace MHFNCV
 
             if ((bool)this.cbListChatKyeAndOr.IsChecked == true)
             {
-                keyInfo.keyType = 1;
+                keyInfo.keyType = KeyInfo.KEYTYPE_AND;
                 keyInfo.Background = Brushes.LightCoral;
             }
             else
             {
-                keyInfo.keyType = 0;
+                keyInfo.keyType = KeyInfo.KEYTYPE_OR;
                 keyInfo.Background = Brushes.LightSkyBlue;
             }
 
             if ((bool)this.cbListChatKyeLock.IsChecked == true)
             {
-                keyInfo.lockType = 1;
+                keyInfo.lockType = KeyInfo.LOCKTYPE_ON;
             }
             else
             {
-                keyInfo.lockType = 0;
+                keyInfo.lockType = KeyInfo.LOCKTYPE_OFF;
             }
 
 
