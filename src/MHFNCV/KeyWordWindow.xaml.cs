@@ -44,7 +44,7 @@ namespace MHFNCV
         /// <summary>
         /// 検索キーワード
         /// </summary>
-        public string kyeword = "";
+        public string keyword = "";
 
         /// <summary>
         /// 検索キーワード（AND検索用リスト）

@@ -28,17 +28,17 @@ namespace MHFNCV
         /// <returns>検索した条件に当てまったファイルのパスを返しす。</returns>
         public static string GetTargetFilePath(string _folderpath, string _searchPattern)
         {
-            string[] fileDeta = Directory.GetFiles(_folderpath, _searchPattern);
+            string[] filePaths = Directory.GetFiles(_folderpath, _searchPattern);
             // An empty match is reported by throwing here, so the sort below never sees an empty
             // list and index Count - 1 is always valid.
-            if (fileDeta.Length == 0)
+            if (filePaths.Length == 0)
             {
                 throw new Exception("指定のチャットログフォルダに該当ファイルが存在しません");
             }
 
             List<string> sortTarget = new List<string>();
             
-            sortTarget.AddRange(fileDeta);
+            sortTarget.AddRange(filePaths);
             // Sort uses the default string comparison, and the last entry is taken as the newest.
             // This holds only when file names sort in time order: given "log01.txt" and
             // "log02.txt", "log02.txt" is returned.

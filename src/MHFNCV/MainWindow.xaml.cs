@@ -351,8 +351,8 @@ namespace MHFNCV
                                                     default: allowList = this.listChatState.typeA; break;
                                                 }
 
-                                                bool allowKye = false;
-                                                bool allowlockKye = false;
+                                                bool allowKey = false;
+                                                bool allowLockKey = false;
                                                 if (this.listChatState.typeK)
                                                 {
 
@@ -366,15 +366,15 @@ namespace MHFNCV
 
                                                     foreach(KeyInfo keyInfo in keyInfoList)
                                                     {
-                                                        allowKye = false;
+                                                        allowKey = false;
 
                                                         if (keyInfo.lockType == KeyInfo.LOCKTYPE_ON)
                                                         {
-                                                            allowlockKye = true;
+                                                            allowLockKey = true;
                                                         }
                                                         else
                                                         {
-                                                            allowlockKye = false;
+                                                            allowLockKey = false;
                                                         }
 
 
@@ -384,7 +384,7 @@ namespace MHFNCV
                                                             if (delimiterIndex >= 0)
                                                             {
                                                                 // plusString 有
-                                                                allowKye = true;
+                                                                allowKey = true;
 
                                                                 if (keyInfo.keyType == KeyInfo.KEYTYPE_OR)
                                                                 {
@@ -396,7 +396,7 @@ namespace MHFNCV
                                                             else
                                                             {
                                                                 // plusString 無
-                                                                allowKye = false;
+                                                                allowKey = false;
 
                                                                 if (keyInfo.keyType == KeyInfo.KEYTYPE_AND)
                                                                 {
@@ -407,7 +407,7 @@ namespace MHFNCV
                                                             }
                                                         }
 
-                                                        if (allowKye == true)
+                                                        if (allowKey == true)
                                                         {
                                                             // plusString[] 全行あり
 
@@ -429,13 +429,13 @@ namespace MHFNCV
                                                                         // minusString 有
 
                                                                         // plusString除外 
-                                                                        allowKye = false;
+                                                                        allowKey = false;
                                                                         break;
 
                                                                     }
                                                                 }
 
-                                                                if (allowKye == true)
+                                                                if (allowKey == true)
                                                                 {
                                                                     //  minusString なし
 
@@ -453,15 +453,15 @@ namespace MHFNCV
 
 
 
-                                                if (allowList || allowKye)
+                                                if (allowList || allowKey)
                                                 {
                                                     ListInfo listInfo = new ListInfo();
                                                     listInfo.type = type;
                                                     listInfo.logInfo = add_loginfo;
-                                                    listInfo.keyResult = allowKye;
-                                                    if(allowKye == true)
+                                                    listInfo.keyResult = allowKey;
+                                                    if(allowKey == true)
                                                     {
-                                                        listInfo.lockResult = allowlockKye;
+                                                        listInfo.lockResult = allowLockKey;
                                                     }
                                                     this.AddListMessageDispatcher(listInfo);
                                                 }
@@ -598,7 +598,7 @@ namespace MHFNCV
         private void AddListMessageTest(ListInfo _listInfo)
         {
             int lenSize;
-            StringBuilder assenbleMessage = new StringBuilder();
+            StringBuilder assembleMessage = new StringBuilder();
 
             string messageTimeRoop = "";
             string messageNameRoop = "";
@@ -609,37 +609,37 @@ namespace MHFNCV
 
             keta = 9;
             timeMessage = _listInfo.logInfo.date.ToString("HH:mm:ss");
-            assenbleMessage.Append(timeMessage);
+            assembleMessage.Append(timeMessage);
             lenSize = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(timeMessage);
 
             if( (keta - lenSize)>0 )
             {
                 messageTimeRoop = timeMessage.PadRight(keta - lenSize);
-                assenbleMessage.Append("".PadRight(keta - lenSize));
+                assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
 
             keta = 12;
-            assenbleMessage.Append(_listInfo.logInfo.name);
+            assembleMessage.Append(_listInfo.logInfo.name);
             lenSize = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(_listInfo.logInfo.name);
 
             if ((keta - lenSize) > 0)
             {
                 messageNameRoop = _listInfo.logInfo.name.PadRight(keta - lenSize);
-                assenbleMessage.Append("".PadRight(keta - lenSize));
+                assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
-            assenbleMessage.Append(" > ");
+            assembleMessage.Append(" > ");
 
 
             keta = 92;
-            assenbleMessage.Append(_listInfo.logInfo.message);
+            assembleMessage.Append(_listInfo.logInfo.message);
             lenSize = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(_listInfo.logInfo.message);
 
             if ((keta - lenSize) > 0)
             {
                 messageMessageRoop += _listInfo.logInfo.message.PadRight(keta - lenSize);
-                assenbleMessage.Append("".PadRight(keta - lenSize));
+                assembleMessage.Append("".PadRight(keta - lenSize));
             }
             else
             {
@@ -648,7 +648,7 @@ namespace MHFNCV
 
             ListLabelFormat label = new ListLabelFormat(messageTimeRoop, messageNameRoop, messageMessageRoop);
 
-            label.Content = assenbleMessage.ToString();
+            label.Content = assembleMessage.ToString();
             label.FontSize = this.appConfig.listFontSize;
             label.Opacity = this.appConfig.listFontOpacity;
 
@@ -711,7 +711,7 @@ namespace MHFNCV
 
 
             int lenSize;
-            StringBuilder assenbleMessage = new StringBuilder();
+            StringBuilder assembleMessage = new StringBuilder();
 
 
             int keta;
@@ -719,35 +719,35 @@ namespace MHFNCV
 
             keta = 9;
             timeMessage = _listInfo.logInfo.date.ToString("HH:mm:ss");
-            assenbleMessage.Append(timeMessage);
+            assembleMessage.Append(timeMessage);
             lenSize = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(timeMessage);
             if ((keta - lenSize) > 0)
             {
-                assenbleMessage.Append("".PadRight(keta - lenSize));
+                assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
 
             keta = 12;
-            assenbleMessage.Append(_listInfo.logInfo.name);
+            assembleMessage.Append(_listInfo.logInfo.name);
             lenSize = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(_listInfo.logInfo.name);
             if ((keta - lenSize) > 0)
             {
-                assenbleMessage.Append("".PadRight(keta - lenSize));
+                assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
-            assenbleMessage.Append(" > ");
+            assembleMessage.Append(" > ");
 
 
             keta = 92;
-            assenbleMessage.Append(_listInfo.logInfo.message);
+            assembleMessage.Append(_listInfo.logInfo.message);
             lenSize = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(_listInfo.logInfo.message);
             if ((keta - lenSize) > 0)
             {
-                assenbleMessage.Append("".PadRight(keta - lenSize));
+                assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
 
-            label.Content = assenbleMessage.ToString();
+            label.Content = assembleMessage.ToString();
             label.FontSize = this.appConfig.listFontSize;
             label.Opacity = this.appConfig.listFontOpacity;
 
@@ -1352,14 +1352,14 @@ namespace MHFNCV
 
 
 
-        private void addKyeword(string keyString)
+        private void addKeyword(string keyString)
         {
             KeyInfo keyInfo = new KeyInfo();
             keyInfo.Padding = new Thickness(3, 5, 3, 5);
             keyInfo.Margin = new Thickness(1);
             keyInfo.CornerRadius = new CornerRadius(10);
             keyInfo.MouseDown += new MouseButtonEventHandler(this.keyInfo_MouseDown);
-            keyInfo.kyeword = keyString;
+            keyInfo.keyword = keyString;
 
 
 
@@ -1498,7 +1498,7 @@ namespace MHFNCV
             this.tbListChatKeyword.Text = "";
         }
 
-        private void removeKyeword()
+        private void removeKeyword()
         {
 
             lock (keyInfoList)
@@ -1513,7 +1513,7 @@ namespace MHFNCV
                 collection.Remove(removeLabel);
                 keyInfoList.Remove(removeLabel);
 
-                this.tbListChatKeyword.Text = removeLabel.kyeword;
+                this.tbListChatKeyword.Text = removeLabel.keyword;
             }
         }
 
@@ -1528,7 +1528,7 @@ namespace MHFNCV
                 collection.Remove(label);
                 keyInfoList.Remove(label);
 
-                this.tbListChatKeyword.Text = label.kyeword;
+                this.tbListChatKeyword.Text = label.keyword;
 
             }
         }
@@ -1542,14 +1542,14 @@ namespace MHFNCV
 
                     if (this.tbListChatKeywordLeftShift || this.tbListChatKeywordRightShift)
                     {
-                        removeKyeword();
+                        removeKeyword();
                     }
                     else
                     {
                         string keyString = this.tbListChatKeyword.Text;
                         if (!(keyString == null || keyString.Length <= 0))
                         {
-                            addKyeword(keyString);
+                            addKeyword(keyString);
                         }
                     }
                     break;

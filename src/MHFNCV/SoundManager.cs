@@ -5,7 +5,7 @@ using System.Timers;
 namespace MHFNCV
 {
     /// <summary>
-    /// SoundManagirクラス
+    /// SoundManagerクラス
     /// </summary>
     public class SoundManager 
     {
@@ -16,13 +16,13 @@ namespace MHFNCV
         public SoundManager()
         {
             systemTimer = new System.Timers.Timer();
-            systemTimer.Elapsed += new ElapsedEventHandler(setArarmFlag);
+            systemTimer.Elapsed += new ElapsedEventHandler(setAlarmFlag);
             systemTimer.Interval = 60000;
             systemTimer.AutoReset = true;
             systemTimer.Enabled = false;
         }
 
-        private void setArarmFlag(object sender, ElapsedEventArgs e)
+        private void setAlarmFlag(object sender, ElapsedEventArgs e)
         {
             alarmFlag = true;
             return;
