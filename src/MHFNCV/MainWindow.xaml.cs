@@ -600,9 +600,9 @@ namespace MHFNCV
             int lenSize;
             StringBuilder assembleMessage = new StringBuilder();
 
-            string messageTimeRoop = "";
-            string messageNameRoop = "";
-            string messageMessageRoop = "";
+            string formatTime = "";
+            string formatName = "";
+            string formatMessage = "";
 
             int keta;
             string timeMessage;
@@ -614,7 +614,7 @@ namespace MHFNCV
 
             if( (keta - lenSize)>0 )
             {
-                messageTimeRoop = timeMessage.PadRight(keta - lenSize);
+                formatTime = timeMessage.PadRight(keta - lenSize);
                 assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
@@ -625,7 +625,7 @@ namespace MHFNCV
 
             if ((keta - lenSize) > 0)
             {
-                messageNameRoop = _listInfo.logInfo.name.PadRight(keta - lenSize);
+                formatName = _listInfo.logInfo.name.PadRight(keta - lenSize);
                 assembleMessage.Append("".PadRight(keta - lenSize));
             }
 
@@ -638,15 +638,15 @@ namespace MHFNCV
 
             if ((keta - lenSize) > 0)
             {
-                messageMessageRoop += _listInfo.logInfo.message.PadRight(keta - lenSize);
+                formatMessage += _listInfo.logInfo.message.PadRight(keta - lenSize);
                 assembleMessage.Append("".PadRight(keta - lenSize));
             }
             else
             {
-                messageMessageRoop = _listInfo.logInfo.message;
+                formatMessage = _listInfo.logInfo.message;
             }
 
-            ListLabelFormat label = new ListLabelFormat(messageTimeRoop, messageNameRoop, messageMessageRoop);
+            ListLabelFormat label = new ListLabelFormat(formatTime, formatName, formatMessage);
 
             label.Content = assembleMessage.ToString();
             label.FontSize = this.appConfig.listFontSize;
@@ -814,7 +814,7 @@ namespace MHFNCV
             {
                 int maxCount = this.appConfig.listMaxCount;
 
-                bool labelAdd = false;
+                bool noRoom = false;
                 var collection = this.ListCanvas.Children;
                 int count = collection.Count;
                 if (count < maxCount)
@@ -830,7 +830,7 @@ namespace MHFNCV
                 else
                 {
                     List<Label> removeList = new List<Label>();
-                    bool roop = false;
+                    bool removed = false;
 
 
                     for (int i = 0; i < count; i++)
@@ -841,32 +841,32 @@ namespace MHFNCV
                         {
                             if (label.lockState)
                             {
-                                roop = false;
+                                removed = false;
 
                             }
                             else
                             {
-                                roop = true;
+                                removed = true;
 
                                 removeList.Add(label);
                             }
                         }
                         else
                         {
-                            if (roop)
+                            if (removed)
                             {
-                                roop = true;
+                                removed = true;
 
                                 double top = Canvas.GetTop(label);
                                 Canvas.SetTop(label, top - label.ActualHeight);
                             }
                             else if (label.lockState)
                             {
-                                roop = false;
+                                removed = false;
                             }
                             else
                             {
-                                roop = true;
+                                removed = true;
 
                                 removeList.Add(label);
                             }
@@ -875,7 +875,7 @@ namespace MHFNCV
 
                     if (removeList.Count == 0)
                     {
-                        labelAdd = true;
+                        noRoom = true;
                     }
                     else
                     {
@@ -888,7 +888,7 @@ namespace MHFNCV
                 }
 
 
-                if (!labelAdd)
+                if (!noRoom)
                 {
                     this.ListCanvas.Children.Add(_label);
                     _label.UpdateLayout();
