@@ -102,7 +102,7 @@ namespace MHFNCV
             Brush brush;
             try
             {
-                brush = (SolidColorBrush)new BrushConverter().ConvertFrom(colorString as string);
+                brush = (SolidColorBrush)new BrushConverter().ConvertFrom(colorString);
             }
             catch (Exception)
             {

@@ -43,8 +43,7 @@ namespace MHFNCV
             // This holds only when file names sort in time order: given "log01.txt" and
             // "log02.txt", "log02.txt" is returned.
             sortTarget.Sort();
-            string returnFileDeta = sortTarget[sortTarget.Count - 1];
-            return returnFileDeta;
+            return sortTarget[sortTarget.Count - 1];
         }
 
 

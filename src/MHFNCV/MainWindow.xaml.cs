@@ -652,7 +652,6 @@ namespace MHFNCV
             label.FontSize = this.appConfig.listFontSize;
             label.Opacity = this.appConfig.listFontOpacity;
 
-            System.Windows.Media.FontFamily ff = label.FontFamily;
             label.FontFamily = new FontFamily("MS Gothic");
 
             if (_listInfo.lockResult)
@@ -751,7 +750,6 @@ namespace MHFNCV
             label.FontSize = this.appConfig.listFontSize;
             label.Opacity = this.appConfig.listFontOpacity;
 
-            System.Windows.Media.FontFamily ff = label.FontFamily;
             label.FontFamily = new FontFamily("MS Gothic");
 
             if (_listInfo.lockResult)
@@ -1005,9 +1003,7 @@ namespace MHFNCV
                     Label beforeLabel = (Label)collection[collection.Count - 2];
                     var beforeMessageTop = Canvas.GetTop(beforeLabel);
 
-                    var newMessageTop = beforeMessageTop + beforeLabel.ActualHeight;
-
-                    top = newMessageTop;
+                    top = beforeMessageTop + beforeLabel.ActualHeight;
 
                 }
 
