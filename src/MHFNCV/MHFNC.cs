@@ -71,12 +71,12 @@ namespace MHFNCV
             }
         }
 
-        public static void SetAppConfig<T>(string _path, T sorce)
+        public static void SetAppConfig<T>(string _path, T source)
         {
             using (StreamWriter sw = new StreamWriter(_path, false, new UTF8Encoding(false)))
             {
-                XmlSerializer serializer = new XmlSerializer(sorce.GetType());
-                serializer.Serialize(sw, sorce);
+                XmlSerializer serializer = new XmlSerializer(source.GetType());
+                serializer.Serialize(sw, source);
             }
         }
 
