@@ -50,11 +50,11 @@ namespace MHFNCV
         /// <summary>
         /// 指定のファイルを開いている最中であってもファイルの読み込みを行うことができます。
         /// </summary>
-        /// <param name="_folderpath">読み込むファイルのパスです</param>
+        /// <param name="_filepath">読み込むファイルのパスです</param>
         /// <param name="startCount">この行数より後の行を読み込みます</param>
         /// <param name="lastCount">該当ファイルページを全行読んだ際のカウントです</param>
         /// <returns>読み込んだ行のリストです</returns>
-        public static List<string> GetTargetFileAllLines(string _folderpath
+        public static List<string> GetTargetFileAllLines(string _filepath
             ,int startCount,out int lastCount)
         {
             List<string> retLogLine = new List<string>();
@@ -65,7 +65,7 @@ namespace MHFNCV
 
                 // FileShare.ReadWrite lets this stream open the file while another process still
                 // has it open for writing.
-                using (FileStream fs = new FileStream(_folderpath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (FileStream fs = new FileStream(_filepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 using (TextReader reader = new StreamReader(fs, Encoding.GetEncoding("shift-jis")))
                 {
                     string text;
